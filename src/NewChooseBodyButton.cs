@@ -1,5 +1,4 @@
 using UnityEngine;
-using MgLib.Audio;
 
 /// <summary>
 /// Opens the Body category on the ChooseRobot screen; slides in once each time that screen is

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MgLib.Audio;
 
 /// <summary>
 /// Opens the Booster category; same slide-in and touch rules as the other part buttons.

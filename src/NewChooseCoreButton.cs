@@ -1,5 +1,4 @@
 using UnityEngine;
-using MgLib.Audio;
 
 /// <summary>
 /// Opens the Core category, which needs at least three slots; with fewer the button is visible but

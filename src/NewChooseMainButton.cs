@@ -1,5 +1,4 @@
 using UnityEngine;
-using MgLib.Audio;
 
 /// <summary>
 /// Opens the MainWeapon category; it has no slot requirement.

@@ -46,8 +46,7 @@ public class QuitGamePane : CustomLabel
 	{
 		// Escape is handled only while the factory state is Open.
 		if(factoryScript.GetFactoryState() == StartFactory.FactoryState.Open && Input.GetKeyDown(KeyCode.Escape)){
-			GameObject startFactory = GameObject.Find("StartFactory");
-			ItemMallManager itemManager = startFactory.GetComponent("ItemMallManager") as ItemMallManager;
+			ItemMallManager itemManager = ItemMallManager.Instance;
 			// With the CM pay method the plugin's own exit flow replaces this pane.
 			if(itemManager != null && itemManager.androidPayMethod == ItemMallManager.AndroidPayMethod.CM)
 			{

@@ -33,6 +33,8 @@ public class ResultPane : MonoBehaviour
 	
 	private GUITextureButton quitButton;
 	
+	private GUITextureButton energyButton;
+	
 	private DisplayNumbers stageProgresNum;
 	
 	private bool display;
@@ -63,6 +65,8 @@ public class ResultPane : MonoBehaviour
 		restartButton.buttonEventHandler += this.OnButtonClick;
 		nextButton.buttonEventHandler += this.OnButtonClick;
 		quitButton.buttonEventHandler += this.OnButtonClick;
+		energyButton = transform.Find("EnergyButton").gameObject.GetComponent<GUITextureButton>();
+		energyButton.buttonEventHandler += this.OnButtonClick;
 		stageProgresNum = transform.Find("StageNum").gameObject.GetComponent<DisplayNumbers>();
 		
 		setDisplay(false);
@@ -183,6 +187,7 @@ public class ResultPane : MonoBehaviour
 		}
 		
 		quitButton.gameObject.active = display;
+		energyButton.gameObject.active = display;
 		
 		this.display = display;
 	}

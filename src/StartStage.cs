@@ -71,6 +71,7 @@ public class StartStage : MonoBehaviour
 	private DisplayNumbers battleStartSceneStage;
 	private GUITexture[] stickTextures;
 	private GUITexture btnChangeGunTexture;
+	private GameObject[] confirmButtons;
 	private PlayerScores playerScoresScript;
 	private Loading[] loadingScript;
 	private int mobComboHittedCount = 0;
@@ -159,6 +160,12 @@ public class StartStage : MonoBehaviour
 			GUITextureButton btnScript = btnChangeGun.GetComponent<GUITextureButton>();
 			if(btnScript != null)
 				btnScript.buttonEventHandler += inGameChangeGun;
+		}
+
+		// Yes and No answer Pause2Label's Restart or Quit question; Update shows them only then.
+		confirmButtons = new GameObject[] { GameObject.Find("ButtonYes"), GameObject.Find("ButtonNo") };
+		foreach(GameObject btn in confirmButtons) {
+			btn.GetComponent<GUITextureButton>().buttonEventHandler += inGameConfirm;
 		}
 		
 		//destroy player
@@ -573,6 +580,10 @@ public class StartStage : MonoBehaviour
 		// present, because it is used every frame.
 		if(mobKillCountScript.getValue() != totalMobKilledCount) {
 			mobKillCountScript.setValue(totalMobKilledCount);
+		}
+
+		foreach(GameObject btn in confirmButtons) {
+			btn.active = isConfirming();
 		}
 	}
 	
@@ -1198,6 +1209,24 @@ public class StartStage : MonoBehaviour
 			int mainWeaponId = getNextMainWeaponIdCanChange(_curMainWeaponId);
 			if(mainWeaponId >= 0)
 				updateMainWeapon(mainWeaponId);
+		}
+	}
+
+	private bool isConfirming() {
+		return stageState == StageState.Restart || stageState == StageState.Quit;
+	}
+
+	private void inGameConfirm(string eventSourceName)
+	{
+		if(!isConfirming()) {
+			return;
+		}
+		if(eventSourceName == "Yes") {
+			// Each of the two acts only in its own state.
+			Restart();
+			Quit();
+		} else if(eventSourceName == "No") {
+			SetStageState(StageState.Start);
 		}
 	}
 

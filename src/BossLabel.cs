@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BossLabel : CustomLabel {
+	
+	public void show() {
+		LabelEnabled(true);
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CustomLabel : MonoBehaviour {
+	
+	public void LabelEnabled(bool enabled) {
+		guiTexture.enabled = enabled;
+	}
+}
