@@ -76,12 +76,9 @@ namespace UnityEngine {
 	public static class PlayerPrefs {
 		internal static Dictionary<string, object> values = new Dictionary<string, object>();
 		public static int GetInt(string key, int defaultValue) { object v; return values.TryGetValue(key, out v) ? (int)v : defaultValue; }
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static void SetInt(string key, int value) { values[key] = value; }
 		public static string GetString(string key, string defaultValue) { object v; return values.TryGetValue(key, out v) ? (string)v : defaultValue; }
-		public static string GetString(string key) { return GetString(key, ""); }
 		public static void SetString(string key, string value) { values[key] = value; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void Save() { }
 	}
 }
