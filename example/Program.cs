@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reflection;
 using UnityEngine;
 
@@ -63,7 +64,7 @@ public static class Program {
 			for (float t = 0; t < float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture) - FRAME / 2; t += FRAME) Frame();
 			return;
 		case "send":
-			Send(Find(w[1]), w[2], w.Skip(3).ToArray());
+			Send(Target(w[1]), w[2], w.Skip(3).ToArray());
 			Frame();
 			break;
 		case "look":
@@ -107,27 +108,73 @@ public static class Program {
 		return new Vector2(r.x + r.width / 2, r.y + r.height / 2);
 	}
 
-	// Calls a method of a component by name, as SendMessage and a native plugin do; the arguments
-	// are converted to its parameter types (numbers, enum names, strings, object names).
-	public static void Send(GameObject target, string method, string[] args) {
-		foreach (Component c in target.GetComponents<MonoBehaviour>()) {
+	// Calls a public method, or an engine message, of a component of NAME, as SendMessage and a
+	// native plugin do. The arguments are converted to its parameter types: numbers, enum names,
+	// strings, object names, a blank texture of that name, comma-separated arrays; a callback
+	// parameter logs its answer. NAME may also be a plain class of the game (one kept instance). A
+	// public instance field or property of that name takes one argument, as the inspector sets it.
+	public static void Send(object target, string method, string[] args) {
+		GameObject go = target as GameObject;
+		object[] candidates = go ? go.GetComponents<MonoBehaviour>().Concat(new object[] { go }).ToArray() : new[] { target };
+		foreach (object c in candidates) {
 			for (Type t = c.GetType(); t != null; t = t.BaseType) {
 				MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
+					.FirstOrDefault(x => x.Name == method && (x.IsPublic || MESSAGES.Contains(method)) && x.GetParameters().Count(p => !IsCallback(p.ParameterType)) == args.Length);
 				if (m == null) continue;
-				object[] values = m.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
+				int next = 0;
+				object[] values = m.GetParameters().Select(p => IsCallback(p.ParameterType) ? Callback(p, method) : Convert(args[next++], p.ParameterType)).ToArray();
 				object result = m.Invoke(m.IsStatic ? null : c, values);
 				if (m.ReturnType != typeof(void)) Console.WriteLine(method + ": " + result);
 				return;
 			}
 		}
-		throw new ArgumentException(target.name + " has no method " + method + " with " + args.Length + " arguments");
+		foreach (object c in candidates) {
+			FieldInfo f = c.GetType().GetField(method, BindingFlags.Instance | BindingFlags.Public);
+			PropertyInfo p = c.GetType().GetProperty(method, BindingFlags.Instance | BindingFlags.Public);
+			if (args.Length == 1 && f != null) { f.SetValue(c, Convert(args[0], f.FieldType)); return; }
+			if (args.Length == 1 && p != null && p.CanWrite) { p.SetValue(c, Convert(args[0], p.PropertyType)); return; }
+		}
+		throw new ArgumentException(method + " with " + args.Length + " arguments not found");
+	}
+
+	// The engine's messages, which reach private methods too; otherwise only public ones are called.
+	static readonly string[] MESSAGES = { "OnMouseDown", "OnMouseOver", "OnMouseExit", "OnTriggerEnter", "OnApplicationPause" };
+
+	static readonly Dictionary<string, object> instances = new Dictionary<string, object>();
+
+	// An object by name, or else a kept instance of the game's class of that name.
+	static object Target(string name) {
+		Type type = typeof(StartFactory).Assembly.GetType(name);
+		if (type == null || typeof(Component).IsAssignableFrom(type)) return Find(name);
+		if (!instances.ContainsKey(name)) instances[name] = Activator.CreateInstance(type);
+		return instances[name];
+	}
+
+	static bool IsCallback(Type type) { return typeof(Delegate).IsAssignableFrom(type); }
+
+	static Delegate Callback(ParameterInfo parameter, string method) {
+		ParameterInfo[] ps = parameter.ParameterType.GetMethod("Invoke").GetParameters();
+		ParameterExpression[] args = ps.Select(p => Expression.Parameter(p.ParameterType)).ToArray();
+		Expression call = Expression.Call(typeof(Program).GetMethod("Answered", BindingFlags.Static | BindingFlags.NonPublic),
+			Expression.Constant(method + " " + parameter.Name), Expression.NewArrayInit(typeof(object), args.Select(a => Expression.Convert(a, typeof(object)))));
+		return Expression.Lambda(parameter.ParameterType, call, args).Compile();
+	}
+
+	static void Answered(string callback, object[] args) {
+		Debug.Log(callback + ": " + string.Join(", ", args.Select(a => a is GooglePurchase ? ((GooglePurchase)a).productId : a is System.Collections.ICollection ? ((System.Collections.ICollection)a).Count + " items" : a)));
 	}
 
 	static object Convert(string text, Type type) {
 		if (type.IsEnum) return Enum.Parse(type, text);
 		if (type == typeof(GameObject)) return Find(text);
 		if (typeof(Component).IsAssignableFrom(type)) return Find(text).GetComponent(type.Name);
+		if (typeof(Texture).IsAssignableFrom(type)) return Scenes.Tex(text);
+		if (type.IsArray) {
+			string[] items = text.Split(',');
+			Array array = Array.CreateInstance(type.GetElementType(), items.Length);
+			for (int i = 0; i < items.Length; i++) array.SetValue(Convert(items[i], type.GetElementType()), i);
+			return array;
+		}
 		return System.Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
 	}
 
