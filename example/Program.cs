@@ -1,10 +1,9 @@
 // The start: does the engine's part. It loads the menu, runs frames and reads one command a line from
-// standard input (touch, hold, release, click, key, wait, send, look); it ends on Application.Quit or
+// standard input (touch, hold, release, click, key, press, wait, send, look); it ends on Application.Quit or
 // at the end of input. Arguments: [platform] [pay method], default Android GOOGLE_MARKET.
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq.Expressions;
 using System.Reflection;
 using UnityEngine;
 
@@ -60,18 +59,22 @@ public static class Program {
 			Host.Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1]));
 			Frame();
 			break;
+		case "press":
+			Host.PressButton(w[1]);
+			Frame();
+			break;
 		case "wait":
 			for (float t = 0; t < float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture) - FRAME / 2; t += FRAME) Frame();
 			return;
 		case "send":
-			Send(Target(w[1]), w[2], w.Skip(3).ToArray());
+			Send(Find(w[1]), w[2], w.Skip(3).ToArray());
 			Frame();
 			break;
 		case "look":
 			Look();
 			return;
 		default:
-			Console.WriteLine("? commands: touch NAME, hold NAME, release, click NAME, key NAME, wait SECONDS, send NAME METHOD [ARGS...], look");
+			Console.WriteLine("? commands: touch NAME, hold NAME, release, click NAME, key NAME, press TEXT, wait SECONDS, send NAME METHOD [ARGS...], look");
 			return;
 		}
 		Frame();
@@ -110,26 +113,25 @@ public static class Program {
 
 	// Calls a public method, or an engine message, of a component of NAME, as SendMessage and a
 	// native plugin do. The arguments are converted to its parameter types: numbers, enum names,
-	// strings, object names, a blank texture of that name, comma-separated arrays; a callback
-	// parameter logs its answer. NAME may also be a plain class of the game (one kept instance). A
-	// public instance field or property of that name takes one argument, as the inspector sets it.
-	public static void Send(object target, string method, string[] args) {
-		GameObject go = target as GameObject;
-		object[] candidates = go ? go.GetComponents<MonoBehaviour>().Concat(new object[] { go }).ToArray() : new[] { target };
+	// strings, object names, a blank texture of that name, x,y,z positions, comma-separated arrays.
+	// A public field (static too) or property of that name takes one argument, as the inspector
+	// sets it. The saved record and the parts change only through play: send doesn't reach them.
+	public static void Send(GameObject go, string method, string[] args) {
+		if (go.GetComponent<IronSlaysMain>() || go.GetComponent<RobotSelection>()) throw new ArgumentException("send doesn't reach " + go.name + ": the saved record and the parts change only through play");
+		object[] candidates = go.GetComponents<MonoBehaviour>().Concat(new object[] { go }).ToArray();
 		foreach (object c in candidates) {
 			for (Type t = c.GetType(); t != null; t = t.BaseType) {
 				MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.FirstOrDefault(x => x.Name == method && (x.IsPublic || MESSAGES.Contains(method)) && x.GetParameters().Count(p => !IsCallback(p.ParameterType)) == args.Length);
+					.FirstOrDefault(x => x.Name == method && (x.IsPublic || MESSAGES.Contains(method)) && x.GetParameters().Length == args.Length);
 				if (m == null) continue;
-				int next = 0;
-				object[] values = m.GetParameters().Select(p => IsCallback(p.ParameterType) ? Callback(p, method) : Convert(args[next++], p.ParameterType)).ToArray();
-				object result = m.Invoke(m.IsStatic ? null : c, values);
+				object[] values = m.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
+				object result = m.Invoke(m.IsStatic ? null : c, BindingFlags.DoNotWrapExceptions, null, values, null);
 				if (m.ReturnType != typeof(void)) Console.WriteLine(method + ": " + result);
 				return;
 			}
 		}
 		foreach (object c in candidates) {
-			FieldInfo f = c.GetType().GetField(method, BindingFlags.Instance | BindingFlags.Public);
+			FieldInfo f = c.GetType().GetField(method, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public);
 			PropertyInfo p = c.GetType().GetProperty(method, BindingFlags.Instance | BindingFlags.Public);
 			if (args.Length == 1 && f != null) { f.SetValue(c, Convert(args[0], f.FieldType)); return; }
 			if (args.Length == 1 && p != null && p.CanWrite) { p.SetValue(c, Convert(args[0], p.PropertyType)); return; }
@@ -140,35 +142,15 @@ public static class Program {
 	// The engine's messages, which reach private methods too; otherwise only public ones are called.
 	static readonly string[] MESSAGES = { "OnMouseDown", "OnMouseOver", "OnMouseExit", "OnTriggerEnter", "OnApplicationPause" };
 
-	static readonly Dictionary<string, object> instances = new Dictionary<string, object>();
-
-	// An object by name, or else a kept instance of the game's class of that name.
-	static object Target(string name) {
-		Type type = typeof(StartFactory).Assembly.GetType(name);
-		if (type == null || typeof(Component).IsAssignableFrom(type)) return Find(name);
-		if (!instances.ContainsKey(name)) instances[name] = Activator.CreateInstance(type);
-		return instances[name];
-	}
-
-	static bool IsCallback(Type type) { return typeof(Delegate).IsAssignableFrom(type); }
-
-	static Delegate Callback(ParameterInfo parameter, string method) {
-		ParameterInfo[] ps = parameter.ParameterType.GetMethod("Invoke").GetParameters();
-		ParameterExpression[] args = ps.Select(p => Expression.Parameter(p.ParameterType)).ToArray();
-		Expression call = Expression.Call(typeof(Program).GetMethod("Answered", BindingFlags.Static | BindingFlags.NonPublic),
-			Expression.Constant(method + " " + parameter.Name), Expression.NewArrayInit(typeof(object), args.Select(a => Expression.Convert(a, typeof(object)))));
-		return Expression.Lambda(parameter.ParameterType, call, args).Compile();
-	}
-
-	static void Answered(string callback, object[] args) {
-		Debug.Log(callback + ": " + string.Join(", ", args.Select(a => a is GooglePurchase ? ((GooglePurchase)a).productId : a is System.Collections.ICollection ? ((System.Collections.ICollection)a).Count + " items" : a)));
-	}
-
 	static object Convert(string text, Type type) {
 		if (type.IsEnum) return Enum.Parse(type, text);
 		if (type == typeof(GameObject)) return Find(text);
 		if (typeof(Component).IsAssignableFrom(type)) return Find(text).GetComponent(type.Name);
 		if (typeof(Texture).IsAssignableFrom(type)) return Scenes.Tex(text);
+		if (type == typeof(Vector3)) {
+			float[] v = text.Split(',').Select(n => float.Parse(n, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+			return new Vector3(v[0], v[1], v[2]);
+		}
 		if (type.IsArray) {
 			string[] items = text.Split(',');
 			Array array = Array.CreateInstance(type.GetElementType(), items.Length);

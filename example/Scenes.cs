@@ -110,7 +110,8 @@ public static class Scenes {
 		return Prefab(body);
 	}
 
-	// The parts: in each kind the first is unlocked, the second locked; the third gun is unlocked.
+	// The parts: in each kind the first is unlocked, the second locked; the third gun is unlocked, the
+	// third booster (3 slots) locked.
 	public static GameObject RobotSelectionPrefab() {
 		GameObject go = Obj("RobotSelection");
 		go.tag = "RobotSelection";
@@ -124,7 +125,8 @@ public static class Scenes {
 			new RobotSelection.AttrBody { body = body, levelUpAttrs = new[] { Level(15, 1.2f, 6, 0, 100) } } };
 		rs.attrBoosterArray = new RobotSelection.AttrBooster[] {
 			new RobotSelection.AttrBooster { booster = booster, enabledLevel = 1, levelUpAttrs = new[] { Level(0, 1, 0, 1, 0), Level(0, 2, 0, 3, 300) } },
-			new RobotSelection.AttrBooster { booster = booster, levelUpAttrs = new[] { Level(0, 1.5f, 0, 2, 200) } } };
+			new RobotSelection.AttrBooster { booster = booster, levelUpAttrs = new[] { Level(0, 1.5f, 0, 2, 200) } },
+			new RobotSelection.AttrBooster { booster = booster, levelUpAttrs = new[] { Level(0, 1.5f, 0, 3, 100) } } };
 		rs.attrMainWeaponArray = new RobotSelection.AttrMainWeapon[3];
 		for (int i = 0; i < 3; i++) {
 			GameObject sword = Obj("Sword0" + (i + 1));
@@ -202,7 +204,12 @@ public static class Scenes {
 		for (int i = 0; i < 3; i++) {
 			factory.selectionSlots[i] = Button<SelectionSlot>("SelectionSlot" + i, 0.3f + i * 0.15f, 0.6f);
 		}
-		Button<SelectionSlot>("SelectionSubTitle", 0.45f, 0.75f).selectionType = SelectionSlot.SelectionType.SubTitle;
+		// The sub title works in pixels: a parent scaled to pixels, its own scale a pixel size.
+		GameObject pixels = Obj("SubTitlePixels");
+		pixels.transform.localScale = new Vector3(1f / Screen.width, 1f / Screen.height, 1);
+		SelectionSlot subTitle = Button<SelectionSlot>("SelectionSubTitle", 0.45f, 0.75f, pixels.transform);
+		subTitle.selectionType = SelectionSlot.SelectionType.SubTitle;
+		subTitle.transform.localScale = new Vector3(160, 40, 1);
 		Obj("CostMoney").AddComponent<Money>().isCost = true;
 		Gui("cost_label", 0.75f, 0.6f, GameObject.Find("CostMoney").transform);
 		Obj("RobotMoney").AddComponent<Money>().chooseRobotState = true;

@@ -1,5 +1,5 @@
 // Stand-in for iTween, the third-party tween script: MoveTo moves the object's position to the target
-// x or y over "time" seconds as frames pass (linearly; the ease type is not applied), Stop ends that.
+// x or y over "time" seconds as frames pass (linearly; the ease type is not applied), Stop ends that at once.
 using System.Collections;
 using UnityEngine;
 
@@ -31,6 +31,7 @@ public class iTween : MonoBehaviour {
 
 	public static void Stop(GameObject target) {
 		foreach (iTween tween in target.GetComponents<iTween>()) {
+			tween.enabled = false;
 			Destroy(tween);
 		}
 	}

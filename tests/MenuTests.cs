@@ -97,11 +97,13 @@ public class MenuTests : Game, IDisposable {
 		foreach (string s in new[] { "CategoryTitle", "SelectionSlot0", "SelectionSlot2", "choose_icon_buymoney", "choose_icon_buyenegy1" })
 			Assert.NotNull(Shown(s));
 		Assert.Null(Shown("cost_label"));
-		Do("wait 1.5");
-		Assert.NotNull(Shown("ShowRoom"));
+		// Closed while the show room slides in: it goes back off screen at once.
+		Do("wait 0.5", "touch SelectionSlot0", "touch EquipPane/QuitNoButton");
+		Assert.Null(Shown("ShowRoom"));
 
-		Do("touch SelectionSlot0", "touch EquipPane/QuitNoButton", "wait 1.5", "touch choose_icon_booster");
+		Do("wait 1.5", "touch choose_icon_booster", "wait 1.5");
 		Assert.Equal(CS.Booster, Factory.GetChooseRobotState());
+		Assert.NotNull(Shown("ShowRoom"));
 	}
 
 	[Fact]
@@ -154,6 +156,11 @@ public class MenuTests : Game, IDisposable {
 		Frames(3);
 		Assert.Equal(5, IronSlaysMain.enegy);
 		Assert.Equal(0, Saved("itemmallCount"));
+		// Typed input reaches neither the saved record nor the parts.
+		Assert.Throws<ArgumentException>(() => Do("send \"IronSlaysMain(Clone)\" UpdateEnegy 15"));
+		Assert.Throws<ArgumentException>(() => Do("send \"RobotSelection(Clone)\" mainWeaponId 1"));
+		Assert.Equal(5, IronSlaysMain.enegy);
+		Assert.Equal(0, Robot.mainWeaponId);
 		GoogleIAB.SetPaying(true);
 		Do("touch choose_icon_buyenegy1");
 		Frames(3);
@@ -215,12 +222,11 @@ public class MenuTests : Game, IDisposable {
 		Assert.Equal("usd_1_99", Get<GUITexture>("USDLabel").texture.name);
 		Do("send USDLabel setLabel 2.99");
 		Assert.Equal("usd_1_99", Get<GUITexture>("USDLabel").texture.name);
-		Transform title = Find("SelectionSubTitle").transform;
-		title.localScale = new Vector3(200, 40, 1);
-		Get<SelectionSlot>("SelectionSubTitle").SetSubTitleTexture(Scenes.Tex("sub_body", 120, 30));
-		Assert.Equal("sub_body", title.guiTexture.texture.name);
-		Assert.Equal(new Vector3(120, 30, 1), title.localScale);
-		Assert.Equal(0.45f - 40, title.localPosition.x, 3);
+		// 160 pixels wide, re-centred on an 80-pixel texture: 40 pixels to the left.
+		Do("touch StartButton", "wait 1.5", "touch NewChooseBodyButton", "send SelectionSubTitle SetSubTitleTexture sub_body");
+		Assert.Equal("sub_body", Shown("SelectionSubTitle"));
+		Assert.Equal(new Vector3(80, 40, 1), Find("SelectionSubTitle").transform.localScale);
+		Assert.Equal(0.45f * 800 - 40, Get<GUITexture>("SelectionSubTitle").GetScreenRect().x, 2);
 		Get<SelectionSlot>("SelectionSlot0").SetSubTitleTexture(Scenes.Tex("sub_body", 120, 30));
 		Assert.Equal("SelectionSlot0", Get<GUITexture>("SelectionSlot0").texture.name);
 	}

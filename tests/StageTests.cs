@@ -322,7 +322,9 @@ public class StageTests : Game, IDisposable {
 		window.enabled = true;
 		window.WriteLine("hello");
 		Frames(1);
-		Assert.Equal(new[] { "Message Window", "[Clear]", "[On/Off]", "hello\r\n" }, Host.drawn);
+		Assert.Equal(new[] { "Message Window (400 high)", "[Clear]", "[On/Off]", "hello\r\n" }, Host.drawn);
+		Do("press Clear", "press On/Off");
+		Assert.Equal(new[] { "Message Window (45 high)", "[Clear]", "[On/Off]", "" }, Host.drawn);
 	}
 
 	[Fact]

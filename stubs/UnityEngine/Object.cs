@@ -101,10 +101,16 @@ namespace UnityEngine {
 		public Vector3 localScale = new Vector3(1, 1, 1);
 		public Quaternion rotation = Quaternion.identity;
 
-		// Positions only translate along the hierarchy: no rotation or scale is inherited.
+		// Positions take the parents' position and scale along the hierarchy; no rotation is inherited.
 		public Vector3 position {
-			get { return parentTransform != null ? parentTransform.position + localPosition : localPosition; }
-			set { localPosition = parentTransform != null ? value - parentTransform.position : value; }
+			get { return parentTransform != null ? parentTransform.position + Scale(localPosition, parentTransform.lossyScale, false) : localPosition; }
+			set { localPosition = parentTransform != null ? Scale(value - parentTransform.position, parentTransform.lossyScale, true) : value; }
+		}
+
+		Vector3 lossyScale { get { return parentTransform != null ? Scale(localScale, parentTransform.lossyScale, false) : localScale; } }
+
+		static Vector3 Scale(Vector3 v, Vector3 s, bool divide) {
+			return divide ? new Vector3(v.x / s.x, v.y / s.y, v.z / s.z) : new Vector3(v.x * s.x, v.y * s.y, v.z * s.z);
 		}
 
 		// Setting the parent keeps the world position.

@@ -51,9 +51,10 @@ namespace UnityEngine {
 
 	public static class GUI {
 		public delegate void WindowFunction(int id);
+		// The title and height are drawn now, the contents after every OnGUI, as the engine does.
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text) {
-			Host.drawn.Add(text);
-			func(id);
+			Host.drawn.Add(text + " (" + clientRect.height + " high)");
+			Host.windows.Add(() => func(id));
 			return clientRect;
 		}
 		// No pointer drags a window here.
