@@ -101,7 +101,7 @@ public static class Program {
 	public static GameObject Find(string name) {
 		string[] path = name.Split(new[] { '/' }, 2);
 		GameObject found = Host.Objects().FirstOrDefault(g => g.name == path[0]);
-		if (found != null && path.Length > 1) found = found.transform.Find(path[1]).gameObject;
+		if (found != null && path.Length > 1) found = found.transform.Find(path[1])?.gameObject;
 		if (found == null) throw new ArgumentException("no object " + name);
 		return found;
 	}
@@ -115,9 +115,10 @@ public static class Program {
 	// native plugin do. The arguments are converted to its parameter types: numbers, enum names,
 	// strings, object names, a blank texture of that name, x,y,z positions, comma-separated arrays.
 	// A public field (static too) or property of that name takes one argument, as the inspector
-	// sets it. The saved record and the parts change only through play: send doesn't reach them.
+	// sets it. The saved record, the parts (but the aim choice), the menu and the stage's fields change
+	// only through play: send doesn't reach them.
 	public static void Send(GameObject go, string method, string[] args) {
-		if (go.GetComponent<IronSlaysMain>() || go.GetComponent<RobotSelection>()) throw new ArgumentException("send doesn't reach " + go.name + ": the saved record and the parts change only through play");
+		if (go.GetComponent<IronSlaysMain>() || go.GetComponent<StartFactory>() || go.GetComponent<RobotSelection>() && method != "autoAim") throw new ArgumentException("send doesn't reach " + go.name + ": the saved record, the parts and the menu change only through play");
 		object[] candidates = go.GetComponents<MonoBehaviour>().Concat(new object[] { go }).ToArray();
 		foreach (object c in candidates) {
 			for (Type t = c.GetType(); t != null; t = t.BaseType) {
@@ -130,7 +131,7 @@ public static class Program {
 				return;
 			}
 		}
-		foreach (object c in candidates) {
+		foreach (object c in candidates.Where(c => !(c is StartStage))) {
 			FieldInfo f = c.GetType().GetField(method, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public);
 			PropertyInfo p = c.GetType().GetProperty(method, BindingFlags.Instance | BindingFlags.Public);
 			if (args.Length == 1 && f != null) { f.SetValue(c, Convert(args[0], f.FieldType)); return; }

@@ -71,9 +71,11 @@ public class MenuTests : Game, IDisposable {
 		Assert.False(Logged("totalscore"));
 		Do("touch LeaderboardButton");
 		Assert.True(Logged("totalscore, AllTime"));
-		Do("send StartFactory SetFactoryState Achievement");
+		Factory.SetFactoryState(FS.Achievement);
+		Frames(2);
 		Assert.NotNull(Shown("LeaderboardButton"));
-		Do("send StartFactory SetFactoryState ChooseRobot");
+		Factory.SetFactoryState(FS.ChooseRobot);
+		Frames(2);
 		Assert.Null(Shown("LeaderboardButton"));
 
 		MenuWith(ItemMallManager.AndroidPayMethod.GOOGLE_MARKET);
@@ -119,9 +121,13 @@ public class MenuTests : Game, IDisposable {
 		Assert.Null(Shown("ScrollLabel"));
 		Do("touch SelectionSlot0", "touch EquipPane/QuitNoButton", "touch NewChooseBodyButton");
 		Assert.Null(Shown("ScrollLabel"));
-		Do("touch SelectionSlot0", "touch EquipPane/QuitNoButton", "touch OkButton", "send StartFactory SetFactoryState ChooseRobot");
+		Do("touch SelectionSlot0", "touch EquipPane/QuitNoButton", "touch OkButton");
+		Factory.SetFactoryState(FS.ChooseRobot);
+		Frames(2);
 		Assert.Null(Shown("RotateLabel"));
-		Do("touch OkButton", "touch OkButton", "send StartFactory SetFactoryState ChooseRobot");
+		Do("touch OkButton", "touch OkButton");
+		Factory.SetFactoryState(FS.ChooseRobot);
+		Frames(2);
 		Assert.NotNull(Shown("RotateLabel"));
 		Do("touch NewChooseBodyButton");
 		Assert.NotNull(Shown("ScrollLabel"));
@@ -172,7 +178,8 @@ public class MenuTests : Game, IDisposable {
 	[Fact]
 	public void M8_OkLeadsThroughMapAndAutoAimIntoTheStage() {
 		Menu();
-		Do("send StartFactory SetFactoryState Achievement", "touch OkButton");
+		Factory.SetFactoryState(FS.Achievement);
+		Do("touch OkButton");
 		Assert.Equal(FS.Open, Factory.GetFactoryState());
 		Do("touch StartButton", "touch OkButton");
 		Assert.Equal(FS.ChooseMap, Factory.GetFactoryState());
@@ -307,6 +314,8 @@ public class MenuTests : Game, IDisposable {
 		Assert.Equal(FS.ChooseAutoAim, Factory.GetFactoryState());
 		Assert.Null(Shown("OkButton"));
 		Do("touch OkButton", "click OkButton");
+		Assert.Throws<ArgumentException>(() => Do("send StartFactory SetFactoryState EnterGameLevel"));
+		Do("wait 3.5");
 		Assert.Equal(FS.ChooseAutoAim, Factory.GetFactoryState());
 		Assert.NotNull(GameObject.Find("StartFactory"));
 		Assert.Equal(0, IronSlaysMain.enegy);
@@ -358,14 +367,14 @@ public class MenuTests : Game, IDisposable {
 
 		MenuWith(ItemMallManager.AndroidPayMethod.CM);
 		GoogleIAB.SetPaying(true);
-		Do("send StartFactory requestPurchase " + ItemMallManager.skus[0]);
+		Factory.requestPurchase(ItemMallManager.skus[0]);
 		Frames(3);
 		Assert.Equal(15, Saved("enegy"));
 		Assert.Equal(0, IronSlaysMain.money);
 
 		MenuWith(ItemMallManager.AndroidPayMethod.UNICOM_VAC);
 		GoogleIAB.SetPaying(true);
-		Do("send StartFactory requestPurchase " + ItemMallManager.skus[0]);
+		Factory.requestPurchase(ItemMallManager.skus[0]);
 		Frames(3);
 		Assert.Equal(1, Main.UnlockedStage);
 		Assert.Equal(0, IronSlaysMain.money);
