@@ -6,6 +6,7 @@ public class ChooseEquipButton : MyGUIButton
 	
 	public override void DetectTouch()
 	{
+		if (Input.touchCount == 0) touchBegan = false;
 		if ( FactoryScript == null ) return;
 		if ( chooseRobotState == StartFactory.ChooseRobotState.SubWeaponA && FactoryScript.GetSlotCount() < 1 ) {
 			return;	

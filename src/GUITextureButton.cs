@@ -20,6 +20,7 @@ public class GUITextureButton : CustomButtonTextures {
 	
 	// Update is called once per frame
 	void Update () {
+		if (Input.touchCount == 0) touchBegan = false;
 		
 		int count = Input.touchCount;
 		// Only single-touch input is handled; with two or more fingers down, touches are ignored.

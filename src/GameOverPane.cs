@@ -35,7 +35,8 @@ public class GameOverPane : CustomLabel {
 	void Update () {
 		
 		// displayed latches after the first show, so the pane never appears again.
-		bool isGameOver = !displayed && stageScript.GetStageState() == StartStage.StageState.GameFinished;
+		bool isGameOver = !displayed && (stageScript.GetStageState() == StartStage.StageState.GameFinished
+			|| stageScript.GetStageState() == StartStage.StageState.GameOver);
 					
 		
 		if(isGameOver) {

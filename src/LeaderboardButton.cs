@@ -26,6 +26,7 @@ public class LeaderboardButton : CustomButtonTextures {
 	}
 	
 	void Update () {
+		if (Input.touchCount == 0) touchBegan = false;
 		if (factoryScript == null) {
 			return;
 		}

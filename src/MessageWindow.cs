@@ -13,7 +13,7 @@ public class MessageWindow : MonoBehaviour {
 	private Vector2 scrollPosition = Vector2.zero;
 	
 	private static MessageWindow instance;
-	public MessageWindow Instance {
+	public static MessageWindow Instance {
 		get { return instance; }	
 	}
 	

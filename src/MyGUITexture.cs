@@ -15,9 +15,9 @@ public class MyGUITexture : MonoBehaviour {
 		int width = guiTexture.texture.width;
 		int screenHeight = Screen.height;
 		int screenWidth = Screen.width;
-		int screenRatio = screenWidth / screenHeight;
-		int imgRatio = width / height;
-		int h, w;
+		float screenRatio = (float)screenWidth / screenHeight;
+		float imgRatio = (float)width / height;
+		float h, w;
 		if(imgRatio <= screenRatio)
 		{
 			h = screenHeight;

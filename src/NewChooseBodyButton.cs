@@ -21,6 +21,7 @@ public class NewChooseBodyButton : CustomButtonTextures {
 	}
 	
 	void Update () {
+		if (Input.touchCount == 0) touchBegan = false;
 		if (factoryScript.GetFactoryState() == StartFactory.FactoryState.ChooseRobot) {
 			// curMode makes the slide start once per entry rather than every frame.
 			if (!curMode) {

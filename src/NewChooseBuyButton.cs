@@ -17,6 +17,7 @@ public class NewChooseBuyButton : MyGUIButton {
 	/// is handled.
 	/// </summary>
 	public override void DetectTouch() {
+		if (Input.touchCount == 0) touchBegan = false;
 		int numTap = Input.touchCount;
 		if (numTap == 0) {
 			return;

@@ -21,6 +21,7 @@ public class NewChooseCoreButton : CustomButtonTextures {
 	}
 	
 	void Update () {
+		if (Input.touchCount == 0) touchBegan = false;
 		if (factoryScript.GetFactoryState() == StartFactory.FactoryState.ChooseRobot) {
 			if (!curMode) {
 				ShowEffect();	

@@ -20,6 +20,7 @@ public class NewChooseMainButton : CustomButtonTextures {
 	}
 	
 	void Update () {
+		if (Input.touchCount == 0) touchBegan = false;
 		// Slide starts once per entry to ChooseRobot; leaving resets position for the next entry.
 		if (factoryScript.GetFactoryState() == StartFactory.FactoryState.ChooseRobot) {
 			if (!curMode) {

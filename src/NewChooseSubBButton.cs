@@ -20,6 +20,7 @@ public class NewChooseSubBButton : CustomButtonTextures {
 	}
 	
 	void Update () {
+		if (Input.touchCount == 0) touchBegan = false;
 		if (factoryScript.GetFactoryState() == StartFactory.FactoryState.ChooseRobot) {
 			if (!curMode) {
 				ShowEffect();	

@@ -22,6 +22,7 @@ public class OkButton : CustomButtonTextures {
 	}
 	
 	void Update () {
+		if (Input.touchCount == 0) touchBegan = false;
 		// If the screen changed mid-press, the press is dropped so the button on the next screen
 		// does not fire from it.
 		if (touchState != StartFactory.FactoryState.Undefined 
@@ -101,7 +102,8 @@ public class OkButton : CustomButtonTextures {
                 factoryScript.SetFactoryState(StartFactory.FactoryState.ChooseMap);
 			}
 			else if (factoryScript.GetFactoryState() == StartFactory.FactoryState.ChooseMap) {
-                // Lite builds move on from ChooseMap only with NoChoice, matching the Update gate.
+                // Lite builds move on from ChooseMap only with NoChoice, full builds also with energy,
+                // matching the Update gate.
                 if (IronSlaysMain.isLite)
                 {
                     if (factoryScript.GetMapType() == StartFactory.ChooseMapType.NoChoice)
@@ -109,7 +111,7 @@ public class OkButton : CustomButtonTextures {
                         factoryScript.SetFactoryState(StartFactory.FactoryState.ChooseAutoAim);
                     }   
                 }
-                else
+                else if (factoryScript.CanLoadGameLevel() || factoryScript.GetMapType() == StartFactory.ChooseMapType.NoChoice)
                 {
                     factoryScript.SetFactoryState(StartFactory.FactoryState.ChooseAutoAim);    
                 }

@@ -34,6 +34,7 @@ public class PauseButton : CustomButtonTextures {
 	/// 每帧更新.
 	/// </summary>
 	void Update() {
+		if (Input.touchCount == 0) touchBegan = false;
 		// Any touch at all suppresses the Escape check below, so Escape is read only when no
 		// finger is down.
 		int fingerCount = Input.touchCount;
@@ -57,6 +58,7 @@ public class PauseButton : CustomButtonTextures {
 								PerformAction();
 							}
 							touchBegan = false;
+							Touched(false);
 						    break;
 						default:
 							touchBegan = false;

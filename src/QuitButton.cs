@@ -34,6 +34,7 @@ public class QuitButton : CustomButtonTextures {
 	/// 每帧更新.
 	/// </summary>
 	void Update() {
+		if (Input.touchCount == 0) touchBegan = false;
 		// The button responds only while paused; in any other state it is hidden and its pressed
 		// look cleared.
 		if (stageScript.GetStageState() == StartStage.StageState.Pause) {

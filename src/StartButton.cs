@@ -19,6 +19,7 @@ public class StartButton : CustomButtonTextures {
 	
 	void Update () 
 	{
+		if (Input.touchCount == 0) touchBegan = false;
 		// Touches are read only while the menu is open; any other state resets the pressed look
 		// and pending touch.
 		if(factoryScript.GetFactoryState() == StartFactory.FactoryState.Open)

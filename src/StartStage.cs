@@ -829,13 +829,14 @@ public class StartStage : MonoBehaviour
 
 	public void SetStageState(StageState newState)
 	{
-		// Going back to Start only resumes time when leaving Pause, Restart or Quit, because those
-		// are the states that stopped time.
+		// Going back to Start only resumes time when leaving Pause, Restart, Quit or PendingRevive,
+		// because those are the states that stopped time.
 		if(newState == StageState.Start) {
 			
 			if( stageState == StageState.Pause ||
 			    stageState == StageState.Restart ||
-			    stageState == StageState.Quit ) {
+			    stageState == StageState.Quit ||
+			    stageState == StageState.PendingRevive ) {
 
 				ResumeGame();
 			}

@@ -220,7 +220,7 @@ public class MenuTests : Game, IDisposable {
 	public void M10_WidgetsByPublicCall() {
 		Host.SetScreen(800, 384);
 		Menu();
-		Assert.Equal(new Rect(208, 0, 384, 384), Get<GUITexture>("Background").pixelInset);
+		Assert.Equal(new Rect(144, 0, 512, 384), Get<GUITexture>("Background").pixelInset);
 		Do("send MapLine SetEarthTexture Factory");
 		GUITexture line = Get<GUITexture>("MapLine");
 		Assert.Equal("line_factory", line.texture.name);

@@ -108,6 +108,10 @@ public class StageTests : Game, IDisposable {
 		Do("touch ButtonNo");
 		Assert.Equal(StartStage.StageState.Start, State);
 		Assert.Equal(1f, Time.timeScale);
+		Do("send StartStage SetStageState PendingRevive");
+		Assert.Equal(0f, Time.timeScale);
+		Do("send StartStage SetStageState Start");
+		Assert.Equal(1f, Time.timeScale);
 		Do("send StartStage SetStageState GameOver", "touch PauseButton");
 		Assert.Equal(StartStage.StageState.GameOver, State);
 	}
@@ -220,6 +224,7 @@ public class StageTests : Game, IDisposable {
 		Stage();
 		Kill("Mob1");
 		Do("send StartStage SetStageState GameOver");
+		Assert.Equal("stage_lose", Shown("GameOverLabel"));
 		Assert.True(Shown("StageFail") != null && Shown("tips") != null && Shown("RestartButton") != null);
 		Assert.Null(Shown("NextButton"));
 		Assert.Equal(100, IronSlaysMain.money);
