@@ -17,9 +17,9 @@ public class NewChooseBuyButton : MyGUIButton {
 	/// is handled.
 	/// </summary>
 	public override void DetectTouch() {
-		if (Input.touchCount == 0) touchBegan = false;
 		int numTap = Input.touchCount;
 		if (numTap == 0) {
+			touchBegan = false;
 			return;
 		}
 		for (int i = 0; i < numTap; i++) {
